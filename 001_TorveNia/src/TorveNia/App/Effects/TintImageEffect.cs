@@ -12,6 +12,8 @@ namespace TorveNia.App.Effects
         public const string GroupName = "TorveNia";
         public const string Name = "TintImageEffect";
 
+        public Color Color { get; set; }
+
         public TintImageEffect() : base($"{GroupName}.{Name}")
         {
 

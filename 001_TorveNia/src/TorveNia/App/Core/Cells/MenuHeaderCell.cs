@@ -26,6 +26,8 @@ namespace TorveNia.App.Core.Cells
 
         private readonly Label _title = new Label();
 
+        private Color _color;
+
         public MenuHeaderCell()
         {
 

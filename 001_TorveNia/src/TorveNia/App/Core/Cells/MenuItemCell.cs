@@ -58,6 +58,8 @@ namespace TorveNia.App.Core.Cells
         /// </summary>
         private readonly TintImageEffect _tintEffect = new TintImageEffect();
 
+        private Color _color;
+
         public MenuItemCell()
         {
 

@@ -1,3 +1,4 @@
+using System.Drawing;
 using TorveNia.App.Core.Enums;
 
 namespace TorveNia.App.Core.Models
@@ -13,5 +14,9 @@ namespace TorveNia.App.Core.Models
         public string Url { get; set; }
         public string Image { get; set; }
         public bool IsSelected { get; set; }
+        /// <summary>
+        /// The colour of the item's group, as System.Drawing.Color like MenuGroup.Color.
+        /// </summary>
+        public Color Color { get; set; }
     }
 }

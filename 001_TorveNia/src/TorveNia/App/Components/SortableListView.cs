@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace TorveNia.App.Components
+{
+    public class SortableListView : ListView
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace TorveNia.App.Core.Interfaces
+{
+    public interface IApiService
+    {
+        string TextSearch(string term);
+
+        string ImageSearch(string term);
+
+        bool IsInternalSite(string url);
+    }
+}

@@ -1,0 +1,8 @@
+namespace TorveNia.App.Core.Models
+{
+    public enum PrintResult
+    {
+        Success,
+        Fail
+    }
+}

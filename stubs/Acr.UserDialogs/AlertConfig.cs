@@ -1,0 +1,9 @@
+// Stand-in for Acr.UserDialogs (not served here): what an alert shows.
+namespace Acr.UserDialogs
+{
+    public class AlertConfig
+    {
+        public string Title { get; set; }
+        public string Message { get; set; }
+    }
+}

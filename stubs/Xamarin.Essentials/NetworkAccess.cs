@@ -1,0 +1,12 @@
+// Stand-in for Xamarin.Essentials on this host: the network states, with the package's values.
+namespace Xamarin.Essentials
+{
+    public enum NetworkAccess
+    {
+        Unknown = 0,
+        None = 1,
+        Local = 2,
+        ConstrainedInternet = 3,
+        Internet = 4
+    }
+}
