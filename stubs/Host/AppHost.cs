@@ -37,6 +37,7 @@ namespace TorveNia.Host
             {
                 Device.PlatformServices = new HostPlatformServices(MainThread);
                 Device.Info = new HostDeviceInfo();
+                Device.SetIdiom(TargetIdiom.Phone);
                 DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
                 DependencyService.Register<IPrintService, HostPrinter>();
 
@@ -52,7 +53,7 @@ namespace TorveNia.Host
                 shownDetail.SendAppearing();
                 MainPage.PropertyChanged += (s, e) =>
                 {
-                    if (e.PropertyName != nameof(MasterDetailPage.Detail) || MainPage.Detail == shownDetail)
+                    if (e.PropertyName != nameof(MainPage.Detail) || MainPage.Detail == shownDetail)
                         return;
 
                     shownDetail.SendDisappearing();
