@@ -5,7 +5,9 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
+using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(TorveNia.App.Components.AppNavigationPage), typeof(TorveNia.App.Droid.Components.AppNavigationPageRenderer))]
 
 namespace TorveNia.App.Droid.Components
 {

@@ -9,6 +9,7 @@ using TorveNia.App.Core.Models;
 using System.Threading.Tasks;
 using Android.Graphics;
 
+[assembly: ExportRenderer(typeof(BrowserView), typeof(TorveNia.App.Droid.Components.BrowserViewRenderer))]
 namespace TorveNia.App.Droid.Components
 {
 

@@ -5,6 +5,7 @@ using Android.Content;
 using Android.Views;
 using System.ComponentModel;
 
+[assembly: ExportRenderer(typeof(MenuItemCell), typeof(TorveNia.App.Droid.Components.MenuItemCellRenderer))]
 namespace TorveNia.App.Droid.Components
 {
     public class MenuItemCellRenderer : ViewCellRenderer

@@ -10,6 +10,7 @@ using Android.Content;
 using Android.Util;
 using Android.Runtime;
 
+[assembly: ResolutionGroupName(TorveNia.App.Effects.TintImageEffect.GroupName)]
 [assembly: ExportEffect(typeof(TorveNia.App.Droid.Effects.TintImageEffect), "TintImageEffect")]
 namespace TorveNia.App.Droid.Effects
 {

@@ -8,6 +8,7 @@ using TorveNia.App.Core.Interfaces;
 using TorveNia.App.Core.Models;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(TorveNia.App.Droid.Services.PrintService))]
 namespace TorveNia.App.Droid.Services
 {
     public class PrintService: IPrintService
