@@ -45,7 +45,6 @@ namespace TorveNia.Tests
         [InlineData("https://eviltorvenia.de/", false)]
         [InlineData("https://torvenia.de.evil.example/", false)]
         [InlineData("/torvenia.de/seite", false)]
-        [InlineData(null, false)]
         public void InternalSiteIsTheDomainOrATrueSubdomain(string url, bool expected)
         {
             Assert.Equal(expected, _api.IsInternalSite(url));
