@@ -48,6 +48,14 @@ namespace TorveNia.Tests
             await ShowBrowserAt(AppSettings.BaseURL);
             var parentCell = await Ui(() => (MenuItemCell)((ITemplatedItemsList<Cell>)Menu.TemplatedItems).GetGroup(1)[0]);
             Assert.Equal(AppSettings.LighBlue, parentCell.Color);
+            Assert.Equal(1, await Ui(() =>
+            {
+                // The list hands a reused cell another item and then its own again.
+                var item = parentCell.BindingContext;
+                parentCell.BindingContext = null;
+                parentCell.BindingContext = item;
+                return ((Grid)parentCell.View).Children.OfType<Image>().Single().Effects.Count;
+            }));
 
             await Ui(() => Menu.NotifyRowTapped(0, 1));
             Assert.True(await Loaded(AppSettings.SearchHintsUrl));
@@ -184,9 +192,9 @@ namespace TorveNia.Tests
         public async Task AllowListPassesAllowedAndOwnPagesAndStopsTheRest()
         {
             var view = Find<BrowserView>("WebView");
-            var allowed = await view.ValidateUrl("http://kinder.example/tiere");
+            var allowed = await view.ValidateUrl("http://kinder.example/tiere?art=wal&ort=meer#bild");
             Assert.True(allowed.Valid);
-            Assert.Equal("http://kinder.example/tiere", allowed.URL);
+            Assert.Equal("http://kinder.example/tiere?art=wal&ort=meer#bild", allowed.URL);
 
             var refused = await view.ValidateUrl("http://boese.example/");
             Assert.False(refused.Valid);

@@ -105,6 +105,14 @@ namespace TorveNia.Tests
             await Ui(() => List.SelectedItem = ((IList)List.ItemsSource)[0]);
             Assert.True(await Loaded(Site("/zoo")));
             Assert.IsType<BrowserPage>(await Ui(() => Shown));
+
+            await ShowFavoritesWith("/zoo");
+            await Ui(() =>
+            {
+                App.App.BrowsingHistory.Clear();
+                Click(Favorites.FindByName<Button>("BackButton"));
+            });
+            Assert.True(await AppHost.WaitUntil(() => Shown is BrowserPage));
         }
     }
 }

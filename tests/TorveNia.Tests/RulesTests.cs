@@ -33,8 +33,8 @@ namespace TorveNia.Tests
         public void CheckGatewayUrlRefusesEmptyInputAndWrapsOnce()
         {
             Assert.Throws<ArgumentException>(() => _api.ParseCheckGatewayUrl(" "));
-            var wrapped = _api.ParseCheckGatewayUrl("https://kinder.example/");
-            Assert.Equal(AppSettings.CheckGatewayURL + "https://kinder.example/", wrapped);
+            var wrapped = _api.ParseCheckGatewayUrl("https://kinder.example/?a=1&b=2");
+            Assert.Equal(AppSettings.CheckGatewayURL + "https%3A%2F%2Fkinder.example%2F%3Fa%3D1%26b%3D2", wrapped);
             Assert.Equal(wrapped, _api.ParseCheckGatewayUrl(wrapped));
         }
 

@@ -25,7 +25,8 @@ namespace TorveNia.App.Droid.Components
         {
             base.OnElementChanged(e);
 
-            if (Control != null)
+            // A detached renderer gets no new element, and nothing below applies to it.
+            if (Control != null && e.NewElement != null)
             {
                 Control.SetBackgroundColor(AppSettings.SearchBarBackground.ToAndroid());
                 // Pinch zoom stays on while the on-screen zoom buttons stay hidden.
@@ -50,7 +51,8 @@ namespace TorveNia.App.Droid.Components
                 Control.SetWebViewClient(new CustomWebViewClient(this));
 
             }
-            ((BrowserView)Element).PlatformControl = Control;
+            if (Element != null)
+                ((BrowserView)Element).PlatformControl = Control;
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -105,7 +107,9 @@ namespace TorveNia.App.Droid.Components
             }
             else if (urlHasSupportedFileExtension)
             {
-                return base.ShouldOverrideUrlLoading(view, AppSettings.DeniedPageURL);
+                // Documents are swapped for the denied page in the same way.
+                view.LoadUrl(AppSettings.DeniedPageURL);
+                return true;
             }
 
             return base.ShouldOverrideUrlLoading(view, url);
@@ -124,7 +128,8 @@ namespace TorveNia.App.Droid.Components
                 return true;
             } else if (urlHasSupportedFileExtension)
             {
-                return base.ShouldOverrideUrlLoading(view, AppSettings.DeniedPageURL);
+                view.LoadUrl(AppSettings.DeniedPageURL);
+                return true;
             }
 
             return base.ShouldOverrideUrlLoading(view, request);

@@ -31,8 +31,8 @@ namespace TorveNia.App.Services
             if(HostIsWithin(url, "readspeaker.com") && Device.RuntimePlatform == Device.iOS)
                 return new WhitelistURLResponse { Valid = true, URL = url };
 
-            // The address is appended to the endpoint as it is, without URL encoding.
-            var endpoint = AppSettings.WhitelistURL + url;
+            // The address is URL-encoded, so its own query and fragment reach the service whole.
+            var endpoint = AppSettings.WhitelistURL + WebUtility.UrlEncode(url);
             
             using var response = await _httpClient.GetAsync(endpoint);
             
@@ -60,9 +60,9 @@ namespace TorveNia.App.Services
         public string ReportURL(string url, string referrer = null)
         {
             if(string.IsNullOrWhiteSpace(referrer))
-                return AppSettings.DeniedPageURL + url;
+                return AppSettings.DeniedPageURL + WebUtility.UrlEncode(url);
 
-            return AppSettings.DeniedPageURL + url + "&referrerurl=" + referrer;
+            return AppSettings.DeniedPageURL + WebUtility.UrlEncode(url) + "&referrerurl=" + WebUtility.UrlEncode(referrer);
         }
 
         public bool IsInternalSite(string url)
@@ -93,7 +93,7 @@ namespace TorveNia.App.Services
             if (url.Contains(AppSettings.CheckGatewayURL))
                 return url;
 
-            return AppSettings.CheckGatewayURL + url;
+            return AppSettings.CheckGatewayURL + WebUtility.UrlEncode(url);
         }
     }
 }

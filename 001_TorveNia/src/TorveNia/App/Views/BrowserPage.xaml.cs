@@ -351,8 +351,9 @@ namespace TorveNia.App.Views
 
         private void NavigateBack()
         {
-            // With an empty history there is nothing to remove, so the call does nothing.
-            if (App.BrowsingHistory.Count > 0)
+            // With an empty history there is nothing to remove, and offline OpenURL loads nothing,
+            // so the call does nothing and the history keeps matching the shown page.
+            if (App.BrowsingHistory.Count > 0 && Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
                 App.BrowsingHistory.RemoveAt(App.BrowsingHistory.Count - 1);
                 // Removing the last entry makes the previous page the target. With [A, B, C], C is

@@ -144,8 +144,15 @@ namespace TorveNia.App.Views
                 }
             }
 
-            // Refresh the list
-            this.BookmarkList.ItemsSource = await App.BookmarkDatabase.GetAllAsync();
+            // Refresh the list; once the last bookmark is gone, the hint takes its place.
+            var bookmarks = await App.BookmarkDatabase.GetAllAsync();
+            this.BookmarkList.ItemsSource = bookmarks;
+            if (bookmarks.Count == 0)
+            {
+                this.InfoLabel.Text = "Du hast noch keine Favoriten gespeichert.";
+                this.InfoLabel.IsVisible = true;
+                this.BookmarkList.IsVisible = false;
+            }
         }
 
         private async void OnNavigateBack(object sender, EventArgs args)

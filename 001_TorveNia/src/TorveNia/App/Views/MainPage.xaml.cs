@@ -172,13 +172,13 @@ namespace TorveNia.App.Views
 
         public async Task NavigateToLastUrl()
         {
-            // Last() throws when the history exists but is empty; only a null history falls
-            // through to the Browse page.
-            var historyItem = App.BrowsingHistory?.Last();
+            // A null or empty history falls through to the shared browser page, which exists even
+            // when Browse was never cached because the app started offline.
+            var historyItem = App.BrowsingHistory?.LastOrDefault();
             if (historyItem is not null)
                 await NavigateFromUrl(historyItem.Url);
             else
-                Detail = _menuPages[MenuItemType.Browse];
+                Detail = _appDataService.BrowserPage ?? _menuPages[MenuItemType.Browse];
 
             IsPresented = false;
         }

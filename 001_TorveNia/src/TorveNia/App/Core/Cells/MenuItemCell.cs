@@ -93,8 +93,8 @@ namespace TorveNia.App.Core.Cells
         }
 
         /// <summary>
-        /// Each call adds the same effect again without removing it first. Children are re-parented
-        /// into a new grid.
+        /// Each call removes the effect before adding it again, so a reused cell keeps one copy.
+        /// Children are re-parented into a new grid.
         /// </summary>
         private void CreateItem()
         {
@@ -102,6 +102,7 @@ namespace TorveNia.App.Core.Cells
             _image.WidthRequest = 35;
             _image.Margin = new Thickness(10, 0, 0, 0);
             _image.HorizontalOptions = LayoutOptions.Start;
+            _image.Effects.Remove(_tintEffect);
             _image.Effects.Add(_tintEffect);
             _image.SetValue(AutomationProperties.IsInAccessibleTreeProperty, false);
 
