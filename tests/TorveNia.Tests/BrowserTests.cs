@@ -47,7 +47,7 @@ namespace TorveNia.Tests
         {
             await ShowBrowserAt(AppSettings.BaseURL);
             var parentCell = await Ui(() => (MenuItemCell)((ITemplatedItemsList<Cell>)Menu.TemplatedItems).GetGroup(1)[0]);
-            Assert.Equal(AppSettings.LighBlue, parentCell.Color);
+            Assert.Equal(AppSettings.LightBlue, parentCell.Color);
             Assert.Equal(1, await Ui(() =>
             {
                 // The list hands a reused cell another item and then its own again.

@@ -21,7 +21,7 @@ namespace TorveNia.App
         public static Color SearchBarBackground = Color.FromHex("#52aac7");
 
         public static Color Blue = Color.FromHex("#0064AA");
-        public static Color LighBlue = Color.FromHex("#008cdc");
+        public static Color LightBlue = Color.FromHex("#008cdc");
         public static Color Red = Color.FromHex("#FF0000");
         public static Color Green = Color.FromHex("#41A523");
         public static Color Orange = Color.FromHex("#FFA500");

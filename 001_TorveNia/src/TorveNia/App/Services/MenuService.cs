@@ -19,7 +19,7 @@ namespace TorveNia.App.Services
             ObservableCollection<MenuGroup> collection = new ObservableCollection<MenuGroup>();
 
             MenuGroup childrenGroup = new MenuGroup { Title = "FÜR KINDER", Color = AppSettings.Blue };
-            MenuGroup parentGroup = new MenuGroup { Title = "FÜR ELTERN", Color = AppSettings.LighBlue };
+            MenuGroup parentGroup = new MenuGroup { Title = "FÜR ELTERN", Color = AppSettings.LightBlue };
             MenuGroup generalGroup = new MenuGroup { Title = "ALLGEMEIN", Color = AppSettings.Green };
 
 

@@ -198,11 +198,11 @@ namespace TorveNia.App.Views
                     Title = name,
                     Url = _currentUrl,
                 };
-                int saveReult = await App.BookmarkDatabase.SaveAsync(bookmark);
+                int saveResult = await App.BookmarkDatabase.SaveAsync(bookmark);
 
                 // A result of 0 from SaveAsync is taken as "nothing saved" and shows a toast. Any
                 // other value counts as success.
-                if (saveReult == default(int))
+                if (saveResult == default(int))
                 {
                     DialogService.ShowToast("Die Seite konnte leider nicht gespeichert werden.");
                 }
@@ -234,9 +234,9 @@ namespace TorveNia.App.Views
                     Title = name,
                     Url = _currentUrl,
                 };
-                int saveReult = await App.BookmarkDatabase.SaveAsync(bookmark);
+                int saveResult = await App.BookmarkDatabase.SaveAsync(bookmark);
 
-                if (saveReult == default(int))
+                if (saveResult == default(int))
                 {
                     DialogService.ShowToast("Die Seite konnte leider nicht gespeichert werden.");
                 }

@@ -202,22 +202,22 @@ namespace TorveNia.App.Views
             };
             baseUrlLabel.SetBinding(Label.TextProperty, "BaseUrl");
 
-            var button_delete = new ImageButton { Source = ImageSource.FromFile("trash_white.png"), BackgroundColor = Color.Transparent, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HeightRequest = 33, WidthRequest = 33 };
+            var deleteButton = new ImageButton { Source = ImageSource.FromFile("trash_white.png"), BackgroundColor = Color.Transparent, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HeightRequest = 33, WidthRequest = 33 };
             // Both buttons carry the bookmark Id, which OnDelete and OnEdit use to look the
             // bookmark up.
-            button_delete.SetBinding(Button.CommandParameterProperty, new Binding("Id"));
-            button_delete.Clicked += OnDelete;
+            deleteButton.SetBinding(Button.CommandParameterProperty, new Binding("Id"));
+            deleteButton.Clicked += OnDelete;
 
-            var button_edit = new ImageButton { Source = ImageSource.FromFile("pen_white.png"), BackgroundColor = Color.Transparent, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HeightRequest = 33, WidthRequest = 33 };
-            button_edit.SetBinding(Button.CommandParameterProperty, new Binding("Id"));
-            button_edit.Clicked += OnEdit;
+            var editButton = new ImageButton { Source = ImageSource.FromFile("pen_white.png"), BackgroundColor = Color.Transparent, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, HeightRequest = 33, WidthRequest = 33 };
+            editButton.SetBinding(Button.CommandParameterProperty, new Binding("Id"));
+            editButton.Clicked += OnEdit;
 
             vertStack.Children.Add(nameLabel);
             vertStack.Children.Add(baseUrlLabel);
 
             grid.Children.Add(vertStack, 0, 0);
-            grid.Children.Add(button_delete, 1, 0);
-            grid.Children.Add(button_edit, 2, 0);
+            grid.Children.Add(deleteButton, 1, 0);
+            grid.Children.Add(editButton, 2, 0);
 
             return new ViewCell { View = grid };
         }

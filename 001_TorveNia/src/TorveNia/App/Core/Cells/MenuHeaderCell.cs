@@ -55,7 +55,7 @@ namespace TorveNia.App.Core.Cells
         /// </summary>
         private void CreateCell()
         {
-            var _cellLayout = new StackLayout
+            var cellLayout = new StackLayout
             {
                 Orientation = StackOrientation.Vertical,
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -76,12 +76,12 @@ namespace TorveNia.App.Core.Cells
             // through the layout's name.
             _title.SetValue(AutomationProperties.IsInAccessibleTreeProperty, false);
 
-            _cellLayout.SetValue(AutomationProperties.IsInAccessibleTreeProperty, true);
+            cellLayout.SetValue(AutomationProperties.IsInAccessibleTreeProperty, true);
             // Announces "Abschnitt " followed by the upper-case title, for example "Abschnitt FÜR
             // KINDER".
-            _cellLayout.SetValue(AutomationProperties.NameProperty, $"Abschnitt {_title.Text}");
-            _cellLayout.SetValue(AutomationProperties.HelpTextProperty, "Die Optionen des Abschnitts sind unterhalb aufgelistet.");
-            View = _cellLayout;
+            cellLayout.SetValue(AutomationProperties.NameProperty, $"Abschnitt {_title.Text}");
+            cellLayout.SetValue(AutomationProperties.HelpTextProperty, "Die Optionen des Abschnitts sind unterhalb aufgelistet.");
+            View = cellLayout;
         }
     }
 }

@@ -118,7 +118,7 @@ namespace TorveNia.App.Core.Cells
             _description.TextColor = AppSettings.TextColor;
             _description.SetValue(AutomationProperties.IsInAccessibleTreeProperty, false);
 
-            var _grid = new Grid()
+            var grid = new Grid()
             {
                 ColumnDefinitions =
                 {
@@ -127,19 +127,19 @@ namespace TorveNia.App.Core.Cells
                 }
             };
 
-            _grid.Padding = 4;
+            grid.Padding = 4;
 
 
             // The label stack is used only when a description exists. Otherwise the title sits
             // alone in column 1.
             if (String.IsNullOrEmpty(_description.Text))
             {
-                _grid.Children.Add(_image, 0, 0);
-                _grid.Children.Add(_title, 1, 0);
+                grid.Children.Add(_image, 0, 0);
+                grid.Children.Add(_title, 1, 0);
             }
             else
             {
-                var _labelLayout = new StackLayout
+                var labelLayout = new StackLayout
                 {
                     Orientation = StackOrientation.Vertical,
                     VerticalOptions = LayoutOptions.Center,
@@ -152,16 +152,16 @@ namespace TorveNia.App.Core.Cells
 
                 };
 
-                _grid.Children.Add(_image, 0, 0);
-                _grid.Children.Add(_labelLayout, 1, 0);
+                grid.Children.Add(_image, 0, 0);
+                grid.Children.Add(labelLayout, 1, 0);
             }
 
             // The children are hidden and the grid carries the name and help, so a screen reader
             // reads the item as one element.
-            _grid.SetValue(AutomationProperties.IsInAccessibleTreeProperty, true);
-            _grid.SetValue(AutomationProperties.NameProperty, _title.Text);
-            _grid.SetValue(AutomationProperties.HelpTextProperty, _description.Text);
-            View = _grid;
+            grid.SetValue(AutomationProperties.IsInAccessibleTreeProperty, true);
+            grid.SetValue(AutomationProperties.NameProperty, _title.Text);
+            grid.SetValue(AutomationProperties.HelpTextProperty, _description.Text);
+            View = grid;
 
             View.BackgroundColor = AppSettings.MenuBackgroundColor;
         }

@@ -29,8 +29,7 @@ namespace TorveNia.App.Core.Entities
         {
             get
             {
-                Uri u = new Uri(Url);
-                return u.GetLeftPart(UriPartial.Authority);
+                return new Uri(Url).GetLeftPart(UriPartial.Authority);
             }
         }
 
