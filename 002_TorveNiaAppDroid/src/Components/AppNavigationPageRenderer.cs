@@ -48,25 +48,24 @@ namespace TorveNia.App.Droid.Components
             {
                 View view = _toolbar.GetChildAt(i);
 
-                if (view is ImageButton)
+                if (view is ImageButton imageButton)
                 {
                     // On every layout, the default drawer arrow is replaced with the app's menu
                     // icon.
-                    if ((view as ImageButton)?.Drawable is AndroidX.AppCompat.Graphics.Drawable.DrawerArrowDrawable)
+                    if (imageButton.Drawable is AndroidX.AppCompat.Graphics.Drawable.DrawerArrowDrawable)
                     {
                         var drawable = Context.GetDrawable(Resource.Drawable.icn_menu);
-                        ((ImageButton)view).SetImageDrawable(drawable);
+                        imageButton.SetImageDrawable(drawable);
                     }
                 }
 
-                if (view is TextView)
+                if (view is TextView child)
                 {
-                    TextView child = view as TextView;
                     // Centres each TextView: with a 400 px toolbar and a 120 px title, X = 200 -
                     // 60 = 140.
-                    var width = _toolbar.MeasuredWidth / 2;
+                    var halfToolbarWidth = _toolbar.MeasuredWidth / 2;
                     var halfChildWidth = child.MeasuredWidth / 2;
-                    child.SetX(width - halfChildWidth);
+                    child.SetX(halfToolbarWidth - halfChildWidth);
                 }
             }
         }

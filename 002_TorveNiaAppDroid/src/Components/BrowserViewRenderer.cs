@@ -84,11 +84,11 @@ namespace TorveNia.App.Droid.Components
             _renderer = renderer;
             // The element is read once here, and the client keeps that BrowserView for its
             // lifetime.
-            _browserView = ((VisualElementRenderer<Xamarin.Forms.WebView>)_renderer).Element as BrowserView;
+            _browserView = _renderer.Element as BrowserView;
         }
 
         // Allow this webview to redirect pages
-        [Obsolete("Depracted since API Level 24. Used on devices with API Level < 24.")]
+        [Obsolete("Deprecated since API Level 24. Used on devices with API Level < 24.")]
         public override bool ShouldOverrideUrlLoading(Android.Webkit.WebView view, string url)
         {
             WhitelistURLResponse whitelistResponse = new WhitelistURLResponse();
@@ -146,9 +146,9 @@ namespace TorveNia.App.Droid.Components
         {
             base.OnPageFinished(view, url);
 
-            if (((VisualElementRenderer<Xamarin.Forms.WebView>)_renderer).Element != null)
+            if (_renderer.Element != null)
             {
-                ((IElementController)((VisualElementRenderer<Xamarin.Forms.WebView>)_renderer).Element).SetValueFromRenderer(BrowserView.PageTitleProperty, view.Title);
+                _renderer.Element.SetValueFromRenderer(BrowserView.PageTitleProperty, view.Title);
 
                 // PageTitle is set even when empty, but RaisePageLoaded fires only when the page
                 // has a title.

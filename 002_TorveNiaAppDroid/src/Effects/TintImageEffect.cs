@@ -11,7 +11,7 @@ using Android.Util;
 using Android.Runtime;
 
 [assembly: ResolutionGroupName(TorveNia.App.Effects.TintImageEffect.GroupName)]
-[assembly: ExportEffect(typeof(TorveNia.App.Droid.Effects.TintImageEffect), "TintImageEffect")]
+[assembly: ExportEffect(typeof(TorveNia.App.Droid.Effects.TintImageEffect), TorveNia.App.Effects.TintImageEffect.Name)]
 namespace TorveNia.App.Droid.Effects
 {
     public class TintImageEffect : PlatformEffect
@@ -23,10 +23,9 @@ namespace TorveNia.App.Droid.Effects
                 // The colour comes from the shared effect attached to the element. Without that
                 // effect, or if the control is not an ImageView, nothing is tinted.
                 var effect = (TorveNia.App.Effects.TintImageEffect)Element.Effects.FirstOrDefault(e => e is TorveNia.App.Effects.TintImageEffect);
-                if (effect == null || Control as ImageView == null)
+                if (effect == null || !(Control is ImageView control))
                     return;
 
-                var control = (ImageView)Control;
                 // SrcIn keeps the image's alpha and replaces its colours, so the icon keeps its
                 // shape in one colour.
                 var filter = new PorterDuffColorFilter(effect.Color.ToAndroid(), PorterDuff.Mode.SrcIn);
