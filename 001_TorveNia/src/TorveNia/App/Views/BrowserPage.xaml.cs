@@ -56,11 +56,11 @@ namespace TorveNia.App.Views
 
             // The page resumes at the most recent history entry and falls back to the base URL
             // when there is none.
-            var url = App.BrowsingHistory?.LastOrDefault();
+            var historyItem = App.BrowsingHistory?.LastOrDefault();
 
-            if (url != null)
+            if (historyItem != null)
             {
-                OpenURL(url.Url);
+                OpenURL(historyItem.Url);
             }
             else
             {
